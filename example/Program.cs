@@ -14,7 +14,8 @@ public static class Program
 		app.HostStart();
 		RadGridView grid = (RadGridView)((MainPage)app.RootVisual).FindName("RadGridView1");
 		MathToolBar[] toolbars = grid.Columns.Select(c => (MathToolBar)c.Header).ToArray();
-		Console.WriteLine(string.Join("\t", toolbars.Select(t => ((TextBlock)t.FindName("caption")).Text)));
+		string[] captions = toolbars.Select(t => ((TextBlock)t.FindName("caption")).Text).ToArray();
+		Console.WriteLine(string.Join("\t", captions));
 		foreach (RandomData row in grid.ItemsSource)
 		{
 			Console.WriteLine("{0:F}\t{1:F}", row.Value1, row.Value2);
@@ -24,7 +25,7 @@ public static class Program
 		while ((line = Console.ReadLine()) != null)
 		{
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			MathToolBar toolbar = toolbars.FirstOrDefault(t => words.Length == 2 && ((TextBlock)t.FindName("caption")).Text == words[0]);
+			MathToolBar toolbar = words.Length == 2 ? toolbars.ElementAtOrDefault(Array.IndexOf(captions, words[0])) : null;
 			Button button = toolbar?.FindName(words[1].ToLowerInvariant() + "Button") as Button;
 			if (button == null || !words[1].Equals(button.Content))
 			{

@@ -61,12 +61,12 @@ namespace System.Windows
 				{
 					Add(target, type.GetProperty("Children") ?? type.GetProperty("Content"), Create(component, child));
 				}
-				else if (type.GetProperty(name[1]) != null)
+				else if (type.GetProperty(name[1]) is PropertyInfo property)
 				{
 					// A property element; those of properties that only lay out are passed over.
 					foreach (XElement item in child.Elements())
 					{
-						Add(target, type.GetProperty(name[1]), Create(component, item));
+						Add(target, property, Create(component, item));
 					}
 				}
 			}
