@@ -169,7 +169,7 @@ namespace MathToolBarDemo
 			if (n > 1)
 			{
 				IEnumerable<double> values = source.Select(i => Convert.ToDouble(selector(i)));
-				double sum = SumAvg(values);
+				double sum = SumOfSquaredDeviations(values);
 
 				return Math.Sqrt(sum / (n - 1));
 			}
@@ -180,10 +180,10 @@ namespace MathToolBarDemo
 		}
 
 		/// <summary>
-		/// Returns the sum of squared deviations from the mean, not an average; values is
+		/// Returns the sum of squared deviations from the mean; values is
 		/// enumerated twice.
 		/// </summary>
-		private static double SumAvg(IEnumerable<double> values)
+		private static double SumOfSquaredDeviations(IEnumerable<double> values)
 		{
 			double avg = values.Average();
 			double sum = 0;
