@@ -168,7 +168,7 @@ namespace MathToolBarDemo
 			int n = source.Count();
 			if (n > 1)
 			{
-				IEnumerable<double> values = source.Select(i => Convert.ToDouble(selector(i)));
+				IEnumerable<double> values = source.Select(selector);
 				double sum = SumOfSquaredDeviations(values);
 
 				return Math.Sqrt(sum / (n - 1));
