@@ -50,7 +50,7 @@ namespace System.Windows
 				}
 				else if (property != null)
 				{
-					property.SetValue(target, attribute.Value.StartsWith("{Binding ") ? new Binding(attribute.Value.Substring(9).TrimEnd('}')) : attribute.Value);
+					property.SetValue(target, attribute.Value.StartsWith("{Binding ") ? new Binding(attribute.Value.Substring("{Binding ".Length).TrimEnd('}')) : attribute.Value);
 				}
 				// Other attributes (x:Class, and those that only lay out) are passed over.
 			}
